@@ -54,7 +54,7 @@ namespace WindowsFormsApplication3
             this.timer1.Tick += this.GameProcess;
             this.timer1.Tick += this.End;
         }
-        private void GameProcess(object sedner, EventArgs e)
+        private void GameProcess(object sender, EventArgs e)
         {
             // Controls keeps creation order, so the ten bars are indices 0 to 9 and line[i] shares
             // its index with P[i]; the red square is index 10 and the loop never reaches it.
