@@ -86,28 +86,28 @@ namespace WindowsFormsApplication3
                         // Each arrow key adds one per-tick handler, and the flag keeps auto-repeat
                         // KeyDown events from adding it twice; KeyUp clears the flag and removes
                         // the handler.
-                        timer1.Tick += Up2;
+                        timer1.Tick += MoveUp;
                         Up = false;
                     }
                     break;
                 case Keys.Down:
                     if(Down)
                     {
-                        timer1.Tick += Down2;
+                        timer1.Tick += MoveDown;
                         Down = false;
                     }
                     break;
                 case Keys.Left:
                     if(LeftBool)
                     {
-                        timer1.Tick += Left2;
+                        timer1.Tick += MoveLeft;
                         LeftBool = false;
                     }    
                     break;
                 case Keys.Right:
                     if(RightBool)
                     {
-                        timer1.Tick += Right2;
+                        timer1.Tick += MoveRight;
                         RightBool = false;
                     }    
                     break;
@@ -127,41 +127,41 @@ namespace WindowsFormsApplication3
             switch (e.KeyData)
             {
                 case Keys.Up:
-                    timer1.Tick -= Up2;
+                    timer1.Tick -= MoveUp;
                     Up = true;
                     break;
                 case Keys.Down:
-                    timer1.Tick -= Down2;
+                    timer1.Tick -= MoveDown;
                     Down = true;
                     break;
                 case Keys.Left:
-                    timer1.Tick -= Left2;
+                    timer1.Tick -= MoveLeft;
                     LeftBool = true;
                     break;
                 case Keys.Right:
-                    timer1.Tick -= Right2;
+                    timer1.Tick -= MoveRight;
                     RightBool = true;
                     break;
             }
         }
-        private void Up2(object sender, EventArgs e)
+        private void MoveUp(object sender, EventArgs e)
         {
             // The bounds are checked before the step, so the square can go one pixel past each
             // edge.
             if(PictureRed.Top >= 0)
                 PictureRed.Top -= 1;
         }
-        private void Down2(object sender, EventArgs e)
+        private void MoveDown(object sender, EventArgs e)
         {
             if(PictureRed.Top + PictureRed.Height <= Height)
                 PictureRed.Top += 1;
         }
-        private void Left2(object sender, EventArgs e)
+        private void MoveLeft(object sender, EventArgs e)
         {
             if(PictureRed.Left >= 0)
                 PictureRed.Left -= 1;
         }
-        private void Right2(object sender, EventArgs e)
+        private void MoveRight(object sender, EventArgs e)
         {
             if(PictureRed.Left + PictureRed.Width <= Width)
                 PictureRed.Left += 1;
@@ -188,10 +188,10 @@ namespace WindowsFormsApplication3
                             this.PictureRed.Location = new Point(Width / 2 - PictureRed.Width / 2, 242);
                             // Removing handlers that are not subscribed does nothing, so every
                             // direction can be cleared here whichever keys are held.
-                            timer1.Tick -= Up2;
-                            timer1.Tick -= Down2;
-                            timer1.Tick -= Left2;
-                            timer1.Tick -= Right2;
+                            timer1.Tick -= MoveUp;
+                            timer1.Tick -= MoveDown;
+                            timer1.Tick -= MoveLeft;
+                            timer1.Tick -= MoveRight;
                         }
                 }
             }
@@ -200,10 +200,10 @@ namespace WindowsFormsApplication3
                 if(once)
                 {
                     once = false;
-                    timer1.Tick -= Up2;
-                    timer1.Tick -= Down2;
-                    timer1.Tick -= Left2;
-                    timer1.Tick -= Right2;
+                    timer1.Tick -= MoveUp;
+                    timer1.Tick -= MoveDown;
+                    timer1.Tick -= MoveLeft;
+                    timer1.Tick -= MoveRight;
                     // The square is moved off row 0 before the blocking message box, so ticks that
                     // run while it is open do not show the win again.
                     PictureRed.Top = 5;
