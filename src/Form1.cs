@@ -17,7 +17,7 @@ namespace WindowsFormsApplication3
         private int Y = 0;
         private Timer timer1;
         private bool Up = true, Down = true, LeftBool = true, RightBool = true;
-        private int[] P = new int[10];
+        private int[] speeds = new int[10];
         private bool once = true;
         public Form1()
         {
@@ -36,7 +36,7 @@ namespace WindowsFormsApplication3
                     Width = 50,
                     Height = 7,
                 };
-                P[i] = 5;
+                speeds[i] = 5;
             }
             this.PictureRed = new PictureBox()
             {
@@ -57,7 +57,7 @@ namespace WindowsFormsApplication3
         private void GameProcess(object sender, EventArgs e)
         {
             // Controls keeps creation order, so the ten bars are indices 0 to 9 and line[i] shares
-            // its index with P[i]; the red square is index 10 and the loop never reaches it.
+            // its index with speeds[i]; the red square is index 10 and the loop never reaches it.
             List<PictureBox> line = Controls.OfType<PictureBox>().ToList();
             for (int i = 0; i < 10; i++)
             {
@@ -65,13 +65,13 @@ namespace WindowsFormsApplication3
                 // loop bound of 10 keeps it from moving.
                 if (line[i].Name != "PictureRed")
                 {
-                    // P[i] is the bar's speed in pixels per tick, and only its sign changes when
+                    // speeds[i] is in pixels per tick, and only its sign changes when
                     // the bar reaches either side of the form.
-                    line[i].Left += P[i];
+                    line[i].Left += speeds[i];
                     if(line[i].Left + line[i].Width >= Width)
-                        P[i] *= -1;
+                        speeds[i] *= -1;
                     if (line[i].Left <= 0)
-                        P[i] *= -1;
+                        speeds[i] *= -1;
                 }
             }
         }
